@@ -81,9 +81,9 @@ public static class Program
     {
         Console.WriteLine("scene " + Engine.SceneName + "; saved coins " + SaveData.Coins + ", best " + SaveData.BestScores
             + ", best stage " + SaveData.Achievement + (Time.timeScale == 0 ? "; frozen" : ""));
-        foreach (Text text in Engine.ActiveObjects().Select(g => g.GetComponent<Text>()).Where(t => t))
+        foreach (Text text in Engine.ActiveObjects().Where(g => g.name != "Amount").Select(g => g.GetComponent<Text>()).Where(t => t))
             Console.WriteLine("  " + text.gameObject.name + ": " + text.text + (text.color == Color.red ? " (red)" : ""));
-        Console.WriteLine("  open: " + string.Join(", ", Engine.ActiveObjects().Select(g => g.name).Where(n => n.EndsWith("Panel") || n.EndsWith(" UI"))));
+        Console.WriteLine("  open: " + string.Join(", ", Engine.ActiveObjects().Select(g => g.name).Where(n => n.Contains("Panel") && !n.StartsWith("Fade") || n.EndsWith(" UI"))));
         if (Shop.Instanse)
             Console.WriteLine("  current character " + Scenes.characters[Shop.Instanse.currentItem] + ", centred "
                 + Shop.Instanse.characters.OrderBy(c => Mathf.Abs(c.transform.position.x)).First().charName);
@@ -98,9 +98,9 @@ public static class Program
         if (Inventory.Instance)
         {
             Console.WriteLine("  Stats coins " + Stats.Instance.coins + ", add button in slot "
-                + Inventory.Instance.slots.FindIndex(s => s.transform.childCount > 0 && s.transform.GetChild(0).name.StartsWith("Add Button")));
+                + Inventory.Instance.slots.FindIndex(s => Enumerable.Range(0, s.transform.childCount).Any(c => s.transform.GetChild(c).gameObject.name == "Add Button")));
             foreach (var (data, i) in Inventory.Instance.itemsDataArray.Select((d, i) => (d, i)).Where(p => p.d && p.d.ID != -1))
-                Console.WriteLine("  slot " + i + " " + data.name + " x" + data.Ammount);
+                Console.WriteLine("  slot " + i + " " + ItemDatabase.GetItemByID(data.ID).Name + " x" + data.Ammount);
         }
     }
 }

@@ -61,7 +61,7 @@ public class CurrentItem : MonoBehaviour,IPointerClickHandler
 
 	public void OnPointerClick(PointerEventData eventData)
 	{
-		Item currenItem = ItemDatabase.GetItemByID (currentItemIndex);
+		Item currenItem = ItemDatabase.GetItemByID (itemsData [currentItemIndex].ID);
 
 		Debug.Log (currenItem.Name);
 
@@ -83,12 +83,15 @@ public class CurrentItem : MonoBehaviour,IPointerClickHandler
 
 	public void GetItem(int id)
 	{
-		currentItemIndex = id;
+		// The index stays when its slot already holds this ID (NextItem, PrevItem); a slot click
+		// moves it to the first slot with the ID.
+		if (itemsData [currentItemIndex].ID != id)
+			currentItemIndex = itemsData.FindIndex (i => i.ID == id);
 
 		SetItemSprite (id);
 
-		ItemData newItem = itemsData.FirstOrDefault(i => i.ID == id);
-		// FirstOrDefault yields null when no slot has this ID, and Unity's bool conversion treats
+		ItemData newItem = itemsData.ElementAtOrDefault (currentItemIndex);
+		// ElementAtOrDefault yields null when no slot has this ID, and Unity's bool conversion treats
 		// null or destroyed components as false, so that case only logs.
 		if (newItem) {
 			ammount = newItem.Ammount;

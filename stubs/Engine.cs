@@ -77,11 +77,15 @@ namespace UnityEngine
 
         public static void Frame()
         {
-            foreach (MonoBehaviour b in Behaviours())
+            // Objects made by a Start get theirs in the same frame.
+            List<MonoBehaviour> starting;
+            while ((starting = Behaviours().Where(b => !b.started && Runs(b)).ToList()).Count > 0)
             {
-                if (b.started || !Runs(b)) continue;
-                b.started = true;
-                Call(b, "Start");
+                foreach (MonoBehaviour b in starting)
+                {
+                    b.started = true;
+                    Call(b, "Start");
+                }
             }
             Physics();
             foreach (MonoBehaviour b in Behaviours())
