@@ -83,7 +83,7 @@ public static class Program
             + ", best stage " + SaveData.Achievement + (Time.timeScale == 0 ? "; frozen" : ""));
         foreach (Text text in Engine.ActiveObjects().Where(g => g.name != "Amount").Select(g => g.GetComponent<Text>()).Where(t => t))
             Console.WriteLine("  " + text.gameObject.name + ": " + text.text + (text.color == Color.red ? " (red)" : ""));
-        Console.WriteLine("  open: " + string.Join(", ", Engine.ActiveObjects().Select(g => g.name).Where(n => n.Contains("Panel") && !n.StartsWith("Fade") || n.EndsWith(" UI"))));
+        Console.WriteLine("  open: " + string.Join(", ", Engine.ActiveObjects().Select(g => g.name).Where(n => n.Contains("Panel") || n.EndsWith(" UI"))));
         if (Shop.Instanse)
             Console.WriteLine("  current character " + Scenes.characters[Shop.Instanse.currentItem] + ", centred "
                 + Shop.Instanse.characters.OrderBy(c => Mathf.Abs(c.transform.position.x)).First().charName);
