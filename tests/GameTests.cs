@@ -26,9 +26,7 @@ public class GameTests
         foreach (string command in commands) Program.Run(command);
     }
 
-    static GameObject Find(string name) => GameObject.Find(name);
-
-    static string Label(string name) => Find(name).GetComponent<Text>().text;
+    static string Label(string name) => GameObject.Find(name).GetComponent<Text>().text;
 
     // End scene
 
@@ -63,7 +61,7 @@ public class GameTests
     {
         SaveData.Coins = 29;
         Run("load End", "drag -3", "click Buy");
-        Assert.Equal(Color.red, Find("Price").GetComponent<Text>().color);
+        Assert.Equal(Color.red, GameObject.Find("Price").GetComponent<Text>().color);
         Assert.Equal(29, SaveData.Coins);
         Assert.False(Shop.Instanse.characters[1].bought);
         Assert.Equal(0, Shop.Instanse.currentItem);
@@ -73,9 +71,9 @@ public class GameTests
     public void MenuPanelsOpenAndClose()
     {
         Run("load End", "click Open Achievements");
-        Assert.NotNull(Find("Achievements Panel"));
+        Assert.NotNull(GameObject.Find("Achievements Panel"));
         Run("click Close Achievements");
-        Assert.Null(Find("Achievements Panel"));
+        Assert.Null(GameObject.Find("Achievements Panel"));
     }
 
     [Fact]
@@ -158,7 +156,7 @@ public class GameTests
         Assert.Equal(0, Time.timeScale);
         Run("click Close Tutorial");
         Assert.Equal(1, Time.timeScale);
-        Assert.Null(Find("Tutorial Panel"));
+        Assert.Null(GameObject.Find("Tutorial Panel"));
         Assert.Equal(1, SaveData.ShowTutorial);
     }
 
@@ -188,7 +186,7 @@ public class GameTests
         Assert.NotEqual(x, moving.transform.position.x);
         Assert.False(first);
         Assert.Contains(Engine.ActiveObjects(), g => g.tag == "Ground" && !g.GetComponent<BoxCollider2D>().enabled);
-        Assert.All(new[] { "Background 0", "Background 1" }, name => Assert.True(Find(name).transform.position.y > 10));
+        Assert.All(new[] { "Background 0", "Background 1" }, name => Assert.True(GameObject.Find(name).transform.position.y > 10));
     }
 
     [Fact]
@@ -196,7 +194,7 @@ public class GameTests
     {
         StartRound();
         Assert.All(Engine.ActiveObjects().Where(g => g.name == "Coin"), c => Assert.Equal(0, (int)Math.Round(c.transform.parent.position.y / 1.5f) % 5));
-        GameObject coin = Find("Coin");
+        GameObject coin = GameObject.Find("Coin");
         player.rb.isKinematic = true;
         player.transform.position = coin.transform.position;
         Run("frames 1");
@@ -215,7 +213,7 @@ public class GameTests
         Assert.Equal("Push", game.achievemtPanel.GetComponent<Animator>().lastTrigger);
         Assert.True(SoundManager.Instanse.achievement.isPlaying);
         Climb(10);
-        Assert.Contains(BGManagerJump.Instance.backSprites[1], new[] { "Background 0", "Background 1" }.Select(n => Find(n).GetComponent<SpriteRenderer>().sprite));
+        Assert.Contains(BGManagerJump.Instance.backSprites[1], new[] { "Background 0", "Background 1" }.Select(n => GameObject.Find(n).GetComponent<SpriteRenderer>().sprite));
     }
 
     [Fact]
@@ -234,9 +232,9 @@ public class GameTests
     {
         StartRound();
         Fall();
-        Assert.NotNull(Find("Question Panel"));
+        Assert.NotNull(GameObject.Find("Question Panel"));
         Run("click Free Respawn");
-        Assert.Null(Find("Question Panel"));
+        Assert.Null(GameObject.Find("Question Panel"));
         Assert.Contains("Ad shown", output.ToString());
         Assert.True(player.rb.velocity.y > 45);
     }
@@ -248,12 +246,12 @@ public class GameTests
         for (int i = 0; i < 50; i++) game.GetCoin();
         Fall();
         Run("click Money Respawn");
-        Assert.NotNull(Find("Not Enough Coins Panel"));
-        Assert.NotNull(Find("Question Panel"));
+        Assert.NotNull(GameObject.Find("Not Enough Coins Panel"));
+        Assert.NotNull(GameObject.Find("Question Panel"));
 
         game.GetCoin();
         Run("click Money Respawn");
-        Assert.Null(Find("Question Panel"));
+        Assert.Null(GameObject.Find("Question Panel"));
         Assert.Contains("Analytics: resp_by_money resp_by_money=1", output.ToString());
     }
 
@@ -290,7 +288,7 @@ public class GameTests
         Assert.Equal(0, Time.timeScale);
         Run("click UnPause");
         Assert.Equal(1, Time.timeScale);
-        Assert.Null(Find("Pause Panel"));
+        Assert.Null(GameObject.Find("Pause Panel"));
         JGameManager before = game;
         Run("key R");
         Assert.NotSame(before, game);
@@ -329,10 +327,10 @@ public class GameTests
         Run("load Kitchen", "click Prev Room");
         Assert.Equal(new[] { "Bathroom UI", "Bathroom" }, Engine.ActiveObjects().Select(g => g.name).Where(n => n.StartsWith("B")));
         Run("click Next Room");
-        Assert.NotNull(Find("Kitchen UI"));
+        Assert.NotNull(GameObject.Find("Kitchen UI"));
         Run("click Next Room");
-        Assert.NotNull(Find("Bedroom UI"));
-        Assert.Null(Find("Kitchen"));
+        Assert.NotNull(GameObject.Find("Bedroom UI"));
+        Assert.Null(GameObject.Find("Kitchen"));
     }
 
     [Fact]
@@ -355,7 +353,7 @@ public class GameTests
     {
         SaveData.Coins = 30;
         Run("load Kitchen", "click Add Button", "click Buy Milk", "click Fridge", "click Item 2");
-        Assert.Null(Find("Fridge Panel"));
+        Assert.Null(GameObject.Find("Fridge Panel"));
         Assert.Equal("1", Label("Current Amount"));
         Run("click Next Food");
         Assert.Equal("2", Label("Current Amount"));
@@ -368,7 +366,7 @@ public class GameTests
     public void AddButtonShowsTheShopPanelsAndHidesTheFridge()
     {
         Run("load Kitchen", "click Add Button");
-        Assert.NotNull(Find("Shop Panels"));
-        Assert.Null(Find("Fridge Panel"));
+        Assert.NotNull(GameObject.Find("Shop Panels"));
+        Assert.Null(GameObject.Find("Fridge Panel"));
     }
 }
