@@ -65,12 +65,12 @@ public class CurrentItem : MonoBehaviour,IPointerClickHandler
 
 		Debug.Log (currenItem.Name);
 
-		ammount = itemsData [currentItemIndex].Ammount--;
+		ammount = --itemsData [currentItemIndex].Ammount;
 		ammountCurrentItem.text = ammount.ToString ();
 		Debug.Log (ammount);
 
 		// CheckAmmount destroys the slot object and advances the selection once its amount reaches
-		// -1.
+		// zero.
 		itemsData [currentItemIndex].CheckAmmount ();
 	}
 
@@ -108,6 +108,8 @@ public class CurrentItem : MonoBehaviour,IPointerClickHandler
 
 	public void NextItem()
 	{
+		if (!itemsData.Exists (i => i.ID > -1))
+			return;
 		currentItemIndex++;
 		if (currentItemIndex > itemsData.Count - 1) {
 			currentItemIndex = 0;
@@ -125,6 +127,8 @@ public class CurrentItem : MonoBehaviour,IPointerClickHandler
 
 	public void PrevItem()
 	{
+		if (!itemsData.Exists (i => i.ID > -1))
+			return;
 		currentItemIndex--;
 		if (currentItemIndex < 0) {
 			currentItemIndex = itemsData.Count - 1;

@@ -65,8 +65,6 @@ public class Inventory : MonoBehaviour
 
 	public void AddItem(int id)
 	{
-		Stats.Instance.DecreaseCoins (ItemDatabase.GetItemByID (id).Cost);
-
 		if (ItemDatabase.GetItemByID (id).Cost < Stats.Instance.coins) {
 			Item itemToAdd = ItemDatabase.GetItemByID (id);
 
@@ -77,6 +75,7 @@ public class Inventory : MonoBehaviour
 				for (int j = 0; j < itemsDataArray.Count; j++) {
 					if (itemsDataArray [j].ID == id) {
 						itemsDataArray [j].Ammount += 1;
+						Stats.Instance.DecreaseCoins (itemToAdd.Cost);
 						break;
 					}
 				}
@@ -85,11 +84,14 @@ public class Inventory : MonoBehaviour
 					if (itemsDataArray [i].ID == -1) {
 
 						// The add button moves to the following slot, so filling slot 0 puts it in
-						// slot 1.
-						addBtn.transform.SetParent (slots [i + 1].transform);
-						addBtn.transform.localPosition = Vector2.zero;
+						// slot 1; the last slot keeps it where it is.
+						if (i + 1 < slots.Count) {
+							addBtn.transform.SetParent (slots [i + 1].transform);
+							addBtn.transform.localPosition = Vector2.zero;
+						}
 					
 						itemsDataArray [i].ItemInitialize (id);
+						Stats.Instance.DecreaseCoins (itemToAdd.Cost);
 
 						// The base panel is the parent of the food panel; ItemData hides it when
 						// its slot is clicked.

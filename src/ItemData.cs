@@ -33,8 +33,8 @@ public class ItemData :  MonoBehaviour,IPointerClickHandler
 
 	public void CheckAmmount()
 	{
-		// The slot is removed only when the count has dropped one below zero.
-		if (ammount == -1) {
+		// The slot is removed once the count reaches zero.
+		if (ammount == 0) {
 			Destroy (gameObject);
 			CurrentItem.Instance.NextItem ();
 		}

@@ -5,7 +5,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using LitJson;
-using System.IO;
 
 public static class ItemDatabase
 {
@@ -16,7 +15,7 @@ public static class ItemDatabase
 	static ItemDatabase()
 	{
 
-		itemData = JsonMapper.ToObject(File.ReadAllText(Application.dataPath+"/Resources/Item.json"));
+		itemData = JsonMapper.ToObject(Resources.Load<TextAsset>("Item").text);
 		ConstructItemDatabase ();
 	}
 	public static Item GetItemByID(int id)

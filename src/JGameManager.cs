@@ -90,15 +90,15 @@ public class JGameManager : MonoBehaviour
     void Start()
     {
         // ShowTutorial stays 0 until CLoseTutorial stores 1. On that first run the round starts
-        // frozen with the tutorial panel open.
+        // frozen with the tutorial panel open, and the theme waits for CLoseTutorial.
         if(SaveData.ShowTutorial == 0)
         {
             Time.timeScale = 0f;
             SoundManager.Instanse.mainTheme.Pause();
             ShowTutorial();
         }
-
-        SoundManager.Instanse.mainTheme.Play();
+        else
+            SoundManager.Instanse.mainTheme.Play();
         playerScript = playerGO.GetComponent<JumpPlayerControl>();
         achievAnim = achievemtPanel.GetComponent<Animator>();
     }
@@ -141,7 +141,7 @@ public class JGameManager : MonoBehaviour
 
     /// <summary>
     /// Storing 1 keeps the tutorial from showing in later rounds. UnPause restores the time scale
-    /// frozen in Start and hides the pause panel.
+    /// frozen in Start and hides the pause panel; the theme held back in Start then plays.
     /// </summary>
     public void CLoseTutorial()
     {
@@ -149,6 +149,7 @@ public class JGameManager : MonoBehaviour
         SaveData.ShowTutorial = 1;
 
         UnPause();
+        SoundManager.Instanse.mainTheme.Play();
     }
 
     /// <summary>

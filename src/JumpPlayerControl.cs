@@ -38,7 +38,7 @@ public class JumpPlayerControl : MonoBehaviour
 
     private float respawnForce = 50;
 
-    private float speedMultiply = 300;
+    private float speedMultiply = 5;
 
     private Animator anim;
 
@@ -82,9 +82,9 @@ public class JumpPlayerControl : MonoBehaviour
             Accelerate();
         }  
 
-        // For example, tilt 0.5 on a 0.5625 aspect at 60 fps gives 0.5 * 168.75 / 60 = 1.41. MoveX
-        // then moves 10 * 1.41 / 60 = 0.23 units that frame.
-        float axis = Input.acceleration.x * (cam.aspect * speedMultiply) * Time.deltaTime;
+        // For example, tilt 0.5 on a 0.5625 aspect gives 0.5 * 2.8125 = 1.41. MoveX then moves
+        // 10 * 1.41 units a second, 0.23 units in a frame at 60 fps.
+        float axis = Input.acceleration.x * (cam.aspect * speedMultiply);
         MoveX(axis);
 
         // grounded stays true until OnCollisionExit2D fires, so Jump is retried each frame. Its

@@ -106,7 +106,8 @@ public class PaltformManager : MonoBehaviour
 
         foreach (PlatformsProperies p in sortedPlatforms)
         {
-            chance += p.chanceToSpawn;
+            if (gameManager.orderIndex >= p.indexAppear)
+                chance += p.chanceToSpawn;
         }
 
         // For example, with a total of 180 at stage 1, a draw of 80 passes static (80 ≥ 70,
@@ -126,9 +127,8 @@ public class PaltformManager : MonoBehaviour
                 randomNumber -= platforms[i].chanceToSpawn;
             }
         }
-        // This is reached when the draw falls past the weights of the entries that are open. The
-        // total above counts every entry, so it can happen at stage 0, and SpawnPlatform then
-        // skips the call.
+        // This is reached only when the draw falls past the weights of the entries that are open,
+        // which the total above counts alone; SpawnPlatform then skips the call.
         return null;
     }
 

@@ -245,7 +245,8 @@ namespace UnityEngine
         public static void Save() => File.WriteAllLines(path, Prefs.Select(p => p.Key + "\t" + p.Value));
     }
 
-    /// <summary>Prefabs registered by path; a sprite path gives a blank placeholder sprite.</summary>
+    /// <summary>Prefabs registered by path; a sprite path gives a blank placeholder sprite, a text
+    /// path the JSON file under the build's Resources folder.</summary>
     public static class Resources
     {
         private static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
@@ -255,11 +256,17 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             if (typeof(T) == typeof(Sprite)) return (T)(Object)new Sprite { name = path };
+            if (typeof(T) == typeof(TextAsset)) return (T)(Object)new TextAsset { text = File.ReadAllText(Application.dataPath + "/Resources/" + path + ".json") };
             return assets.TryGetValue(path, out Object asset) ? asset as T : null;
         }
     }
 
     public class Sprite : Object { }
+
+    public class TextAsset : Object
+    {
+        public string text;
+    }
 
     public class SpriteRenderer : Behaviour
     {

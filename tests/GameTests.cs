@@ -18,6 +18,7 @@ public class GameTests
         PlayerPrefs.Open(prefsFile);
         UnityEngine.Random.InitState(1);
         Input.acceleration = new Vector3(0, 0);
+        Time.fixedStep = 1f / 60;
         Console.SetOut(output);
     }
 
@@ -172,6 +173,19 @@ public class GameTests
         Assert.Equal(2.86f, player.transform.position.x);
         Run("key Jump");
         Assert.Equal(30, player.rb.velocity.y);
+    }
+
+    [Fact]
+    public void TiltSteersAtTheSameSpeedAtAnyFrameRate()
+    {
+        StartRound();
+        player.rb.isKinematic = true;
+        Run("tilt 0.1", "frames 12");
+        float at60 = player.transform.position.x;
+        player.transform.position = new Vector3(0, player.transform.position.y);
+        Time.fixedStep = 1f / 30;
+        Run("frames 6");
+        Assert.Equal(at60, player.transform.position.x, 3);
     }
 
     [Fact]
@@ -346,6 +360,21 @@ public class GameTests
         Run("click Add Button", "click Buy Cake", "click Buy Cake", "click Buy Apple");
         Assert.Equal(new[] { "Apple x3", "Bread x3", "Cake x1", "Cake x1" }, Enumerable.Range(0, 4).Select(Food));
         Assert.Equal(4, AddButtonSlot());
+        Assert.Equal(15, Stats.Instance.coins);
+
+        Stats.Instance.coins = 100;
+        for (int i = 0; i < 31; i++) Run("click Buy Cake");
+        Assert.Equal("Cake x1", Food(34));
+        Assert.Equal(7, Stats.Instance.coins);
+    }
+
+    [Fact]
+    public void TooFewCoinsBuyNothingAndCostNothing()
+    {
+        SaveData.Coins = 11;
+        Run("load Kitchen", "click Add Button", "click Buy Cake");
+        Assert.Equal(3, Stats.Instance.coins);
+        Assert.Equal("", Food(2));
     }
 
     [Fact]
@@ -357,9 +386,19 @@ public class GameTests
         Assert.Equal("1", Label("Current Amount"));
         Run("click Next Food");
         Assert.Equal("2", Label("Current Amount"));
-        Run("click Prev Food", "click Current Item", "click Current Item");
+        Run("click Prev Food", "click Current Item");
         Assert.False(Inventory.Instance.itemsDataArray[2]);
         Assert.Equal("", Food(3));
+        Run("click Fridge", "click Item 1", "click Current Item");
+        Assert.Equal("2", Label("Current Amount"));
+        Assert.Equal("Bread x2", Food(1));
+    }
+
+    [Fact]
+    public void NextAndPrevFoodWithAnEmptyFridgeSelectNothing()
+    {
+        Run("load Kitchen", "click Next Food", "click Prev Food");
+        Assert.Equal("", Food(0));
     }
 
     [Fact]
