@@ -83,7 +83,7 @@ public class JGameManager : MonoBehaviour
 
         // Instance is set above before this call because the spawned player's Awake, which runs
         // inside Instantiate, reads JGameManager.Instance.
-        playerGO = (GameObject)Instantiate(characers[charIndex], charSpawnPoint.position, Quaternion.identity);
+        playerGO = Instantiate(characers[charIndex], charSpawnPoint.position, Quaternion.identity);
     }
 
 

@@ -169,7 +169,7 @@ public class PaltformManager : MonoBehaviour
 
         // The newest platform is kept so Update can measure how close the player is to the top of
         // the column.
-        platform = (GameObject)Instantiate(obj, spawnPoint, Quaternion.identity);
+        platform = Instantiate(obj, spawnPoint, Quaternion.identity);
         
 
         PlatformsBehaviour props = platform.GetComponent<PlatformsBehaviour>();
