@@ -165,7 +165,7 @@ public class PaltformManager : MonoBehaviour
         IncreaseValues();
 
         // The score is the player's height in platform gaps: y 30 gives 20.
-        gameManager.GetScore(((int)(player.transform.position.y / 1.5f)));
+        gameManager.GetScore((int)(player.transform.position.y / distanceBetweenPlatforms));
 
         // The newest platform is kept so Update can measure how close the player is to the top of
         // the column.
