@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 public class GameManager : MonoBehaviour 
 {
-	public static GameManager Instacne;
+	public static GameManager Instance;
 
 	public List<Room> rooms = new List<Room> ();
 
@@ -17,7 +17,7 @@ public class GameManager : MonoBehaviour
 
 	void Awake()
 	{
-		Instacne = this; 
+		Instance = this; 
 
 		uiManager = UIManager.Instance;
 		currentRoomIndex = 0;
